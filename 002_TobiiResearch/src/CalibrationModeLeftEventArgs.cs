@@ -1,0 +1,26 @@
+using System;
+
+namespace Tobii.Research
+{
+    /// <summary>
+    /// Class for holding Calibration Mode Left event arguments.
+    /// </summary>
+    public class CalibrationModeLeftEventArgs : EventArgs
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="CalibrationModeLeftEventArgs"/> class.
+        /// </summary>
+        /// <param name="systemTimeStamp">The computer's internal time when the event was issued, measured in microseconds elapsed since the computer was started.</param>
+        internal CalibrationModeLeftEventArgs(long systemTimeStamp)
+        {
+            // The timestamp is stored unchanged. It is the system-clock value supplied by the
+            // interop layer.
+            SystemTimeStamp = systemTimeStamp;
+        }
+
+        /// <summary>
+        /// The computer's internal time when the event was issued, measured in microseconds elapsed since the computer was started.
+        /// </summary>
+        public long SystemTimeStamp { get; }
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Tobii.Research
+{
+    /// <summary>
+    /// Exception that is thrown when the device does not support firmware upgrades at all.
+    /// </summary>
+    [Serializable]
+    public class FirmwareUpgradeNotSupportedException : InvalidOperationException
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="FirmwareUpgradeNotSupportedException"/> class.
+        /// </summary>
+        public FirmwareUpgradeNotSupportedException()
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="FirmwareUpgradeNotSupportedException"/> class 
+        /// with a specified error message.
+        /// </summary>
+        /// <param name="message">The error message that explains the reason for the exception.</param>
+        public FirmwareUpgradeNotSupportedException(string message)
+               : base(message)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="FirmwareUpgradeNotSupportedException"/> class 
+        /// with a specified error message and a reference to the inner exception that is the cause 
+        /// of this exception.
+        /// </summary>
+        /// <param name="message">The error message that explains the reason for the exception.</param>
+        /// <param name="inner">The exception that is the cause of the current exception, or a null reference 
+        /// (Nothing in Visual Basic) if no inner exception is specified.</param>
+        public FirmwareUpgradeNotSupportedException(string message, Exception inner)
+               : base(message, inner)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="FirmwareUpgradeNotSupportedException"/> class 
+        /// with serialized data.
+        /// </summary>
+        /// <param name="info">The System.Runtime.Serialization.SerializationInfo that holds the 
+        /// serialized object data about the exception being thrown.</param>
+        /// <param name="context">The System.Runtime.Serialization.StreamingContext that contains 
+        /// contextual information about the source or destination</param>
+        protected FirmwareUpgradeNotSupportedException(SerializationInfo info, StreamingContext context)
+               : base(info, context)
+        {
+        }
+    }
+}
