@@ -1,5 +1,18 @@
 namespace testWinForms
 {
+    internal static class Program
+    {
+        /// <summary>
+        ///  The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            ApplicationConfiguration.Initialize();
+            Application.Run(new formSelectFolders());
+        }
+    }
+
     internal static class ApplicationConfiguration
     {
         /// <summary>
@@ -10,7 +23,6 @@ namespace testWinForms
             Application.EnableVisualStyles();
             // Must run before any window is created; later calls throw.
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.SetHighDpiMode(HighDpiMode.SystemAware);
         }
     }
 }

@@ -76,7 +76,7 @@ namespace testWinForms
             lblMatch.Location = new Point(0, 0);
 
             // Label for test name
-            string[] tempFormTestDir = testDir.Split(@"\");
+            string[] tempFormTestDir = testDir.Split('\\', '/');
             // The test name is the last path segment, for example "test1" from
             // "..\..\..\testImages\test1".
             lblTestName.Text = tempFormTestDir[tempFormTestDir.Length - 1];
@@ -99,6 +99,7 @@ namespace testWinForms
             // Picture setup
             // Gets all images from the specified directory
             fileNames = Directory.GetFiles(testDir + @"\images");
+            Array.Sort(fileNames, StringComparer.OrdinalIgnoreCase);
             // With no images the constructor stops here, so the answer key is not read and the
             // user's info file is left as it is.
             if (fileNames.Length == 0)
@@ -111,7 +112,7 @@ namespace testWinForms
                 // Modifies fileNames to remove the parent directories, leaving only the actual file names
                 for (int i = 0; i < fileNames.Length; i++)
                 {
-                    string[] temp = fileNames[i].Split(@"\");
+                    string[] temp = fileNames[i].Split('\\', '/');
                     // Only the bare name is kept; bin files use the part before the first dot, so
                     // "cat.v2.jpg" records to "cat.bin" and image names must differ before that
                     // dot.
@@ -221,7 +222,7 @@ namespace testWinForms
             {
                 // If the file is missing or unreadable the image stays hidden and keeps its
                 // previous size.
-                imgTest.Image = new Bitmap(imageName);
+                imgTest.Image = new Bitmap(new MemoryStream(File.ReadAllBytes(imageName)));
             }
             catch (FileNotFoundException)
             {
@@ -304,11 +305,11 @@ namespace testWinForms
                 // Image navigation//labeling
                 imgIndex++;
 
-                // Recording data to bin file that has the same name as the image
-                startEyeTracking(userDir + @"\" + @fileNames[imgIndex].Split('.')[0] + ".bin");
-
                 // Displays image of the same name as the bin file
                 displayImage(testDir + @"\images\" + fileNames[imgIndex]);
+
+                // Recording data to bin file that has the same name as the image
+                startEyeTracking(userDir + @"\" + @fileNames[imgIndex].Split('.')[0] + ".bin");
 
                 return;
             }
@@ -363,11 +364,11 @@ namespace testWinForms
                     return;
                 }
 
-                // Begin recording data to, BIN file in the same order as the test images
-                startEyeTracking(userDir + @"\" + @fileNames[imgIndex].Split('.')[0] + ".bin");
-
                 // Begin showing images in the same oder as the BIN files
                 displayImage(testDir + @"\images\" + fileNames[imgIndex]);
+
+                // Begin recording data to, BIN file in the same order as the test images
+                startEyeTracking(userDir + @"\" + @fileNames[imgIndex].Split('.')[0] + ".bin");
 
                 return;
             }
@@ -454,11 +455,11 @@ namespace testWinForms
             // Begins test
             testActive = true;
 
-            // Begins eye tracking
-            startEyeTracking(userDir + @"\initImg.bin");
-
             // Displays first image
             displayImage(testDir + @"\initImg.jpg");
+
+            // Begins eye tracking
+            startEyeTracking(userDir + @"\initImg.bin");
         }
 
         // Refresh tracker connect

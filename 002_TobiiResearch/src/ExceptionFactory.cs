@@ -20,67 +20,67 @@ namespace Tobii.Research
                     return;
                 case InteropStatus.SeInsufficientLicense:
                     throw new InsufficientLicenseException(
-                        FormatErrorMessage(Properties.Resource.InsufficientLicenseException, status));
+                        FormatErrorMessage(Exceptions.Resource.InsufficientLicenseException, status));
                 case InteropStatus.SeNotSupported:
                     throw new FeatureNotSupportedException(
-                        FormatErrorMessage(Properties.Resource.FeatureNotSupportedException, status));
+                        FormatErrorMessage(Exceptions.Resource.FeatureNotSupportedException, status));
                 case InteropStatus.SeNotAvailable:
                     throw new EyeTrackerUnavailableException(
-                        FormatErrorMessage(Properties.Resource.EyeTrackerUnavailableException, status));
+                        FormatErrorMessage(Exceptions.Resource.EyeTrackerUnavailableException, status));
                 // Several connection-related statuses share a single exception type. The status
                 // value itself is kept only in the message text.
                 case InteropStatus.SeConnectionFailed:
                 case InteropStatus.SeFirmwareNoResponse:
                 case InteropStatus.FirmwareUpgradeConnectionFailed:
                     throw new ConnectionFailedException(
-                        FormatErrorMessage(Properties.Resource.ConnectionFailedException, status));
+                        FormatErrorMessage(Exceptions.Resource.ConnectionFailedException, status));
                 case InteropStatus.SeCalibrationAlreadyStarted:
                     throw new AlreadyInCalibrationModeException(
-                        FormatErrorMessage(Properties.Resource.AlreadyInCalibrationModeException, status));
+                        FormatErrorMessage(Exceptions.Resource.AlreadyInCalibrationModeException, status));
                 case InteropStatus.SeCalibrationNotStarted:
                     throw new NotInCalibrationModeException(
-                        FormatErrorMessage(Properties.Resource.NotInCalibrationModeException, status));
+                        FormatErrorMessage(Exceptions.Resource.NotInCalibrationModeException, status));
                 // This is the base InvalidOperationException. Callers catching that base type will
                 // also catch AlreadyInCalibrationMode, NotInCalibrationMode and
                 // FirmwareUpgradeNotSupported.
                 case InteropStatus.InvalidOperation:
                     throw new InvalidOperationException(
-                        FormatErrorMessage(Properties.Resource.InvalidOperationException, status));
+                        FormatErrorMessage(Exceptions.Resource.InvalidOperationException, status));
                 case InteropStatus.DisplayAreaNotValid:
                     throw new DisplayAreaNotValidException(
-                        FormatErrorMessage(Properties.Resource.DisplayAreaNotValid, status));
+                        FormatErrorMessage(Exceptions.Resource.DisplayAreaNotValid, status));
                 case InteropStatus.OutOfBounds:
                     throw new ArgumentOutOfRangeException(
-                        FormatErrorMessage(Properties.Resource.ArgumentOutOfRangeException, status));
+                        FormatErrorMessage(Exceptions.Resource.ArgumentOutOfRangeException, status));
                 // These parameter statuses throw a plain ArgumentException whose message comes
                 // from the out-of-range resource string.
                 case InteropStatus.SeInvalidParameter:
                 case InteropStatus.InvalidParameter:
                 case InteropStatus.FirmwareUpgradeInvalidParameter:
                     throw new ArgumentException(
-                        FormatErrorMessage(Properties.Resource.ArgumentOutOfRangeException, status));
+                        FormatErrorMessage(Exceptions.Resource.ArgumentOutOfRangeException, status));
                 case InteropStatus.SavedLicenseFailedToApplyException:
                     throw new SavedLicenseFailedToApplyException(
-                        FormatErrorMessage(Properties.Resource.SavedLicenseFailedToApplyException, status));
+                        FormatErrorMessage(Exceptions.Resource.SavedLicenseFailedToApplyException, status));
                 case InteropStatus.FirmwareUpgradeNotSupported:
                     throw new FirmwareUpgradeNotSupportedException(
-                        FormatErrorMessage(Properties.Resource.FirmwareUpgradeNotSupportedException, status));
+                        FormatErrorMessage(Exceptions.Resource.FirmwareUpgradeNotSupportedException, status));
                 case InteropStatus.FirmwareUpgradeUnknownFirmwareVersion:
                     throw new UnknownFirmwareVersionException(
-                        FormatErrorMessage(Properties.Resource.UnknownFirmwareVersionException, status));
+                        FormatErrorMessage(Exceptions.Resource.UnknownFirmwareVersionException, status));
                 // IncompatibleFirmwarePackageException derives from ArgumentException, so a catch
                 // for ArgumentException also catches it.
                 case InteropStatus.FirmwareUpgradeDeviceMismatch:
                     throw new IncompatibleFirmwarePackageException(
-                        FormatErrorMessage(Properties.Resource.IncompatibleFirmwarePackageException, status));
+                        FormatErrorMessage(Exceptions.Resource.IncompatibleFirmwarePackageException, status));
                 case InteropStatus.Deprecated:
                     throw new FeatureDeprecatedException(
-                        FormatErrorMessage(Properties.Resource.FeatureDeprecatedException, status));
+                        FormatErrorMessage(Exceptions.Resource.FeatureDeprecatedException, status));
                 // Any status not listed above becomes InternalErrorException, so adding a new
                 // status value does not stop this method from throwing.
                 default:
                     throw new InternalErrorException(
-                        FormatErrorMessage(Properties.Resource.InternalErrorException, status));
+                        FormatErrorMessage(Exceptions.Resource.InternalErrorException, status));
             }
         }
 

@@ -1,4 +1,4 @@
-using Tobii.Research.Properties;
+using Tobii.Research.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
