@@ -588,7 +588,7 @@ namespace Tobii.Research.TobiiProInterop
                 {
                     if (worker != Thread.CurrentThread) return;
                     Step(sends);
-                    due += 1000.0 / frequency;
+                    due = Math.Max(due, clock.Elapsed.TotalMilliseconds) + 1000.0 / frequency;
                 }
                 sends.ForEach(send => send());
                 int wait = (int)(due - clock.Elapsed.TotalMilliseconds);
