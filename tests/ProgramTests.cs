@@ -100,19 +100,14 @@ namespace Tests
         public void TrackerConnectsAtStartAtItsAddressOrThroughRefresh()
         {
             string test = TestFolder("1", "a.jpg"), result = NewFolder("result");
-            try
+            AtFormTestAddress(() =>
             {
-                Environment.SetEnvironmentVariable("EYETRACKER_STANDIN_ADDRESS", FormTestAddress);
-                using (var form = new formTest(test, result))
-                {
-                    Assert.Equal("Tracker connected", Field<Label>(form, "lblTrackerConnection").Text);
-                    Assert.True(Field<Button>(form, "btnBeginTest").Enabled);
-                }
-            }
-            finally
+            using (var form = new formTest(test, result))
             {
-                Environment.SetEnvironmentVariable("EYETRACKER_STANDIN_ADDRESS", null);
+                Assert.Equal("Tracker connected", Field<Label>(form, "lblTrackerConnection").Text);
+                Assert.True(Field<Button>(form, "btnBeginTest").Enabled);
             }
+            });
 
             using (var form = new formTest(test, result))
             {
@@ -149,27 +144,22 @@ namespace Tests
         {
             StandIn.Script("0.5 0.5");
             string test = TestFolder("10", "b.jpg", "a.jpg"), result = NewFolder("result");
-            try
+            AtFormTestAddress(() =>
             {
-                Environment.SetEnvironmentVariable("EYETRACKER_STANDIN_ADDRESS", FormTestAddress);
-                using (var form = new formTest(test, result))
+            using (var form = new formTest(test, result))
+            {
+                form.Show();
+                Field<Button>(form, "btnBeginTest").PerformClick();
+                foreach (char key in " aa")
                 {
-                    form.Show();
-                    Field<Button>(form, "btnBeginTest").PerformClick();
-                    foreach (char key in " aa")
-                    {
-                        Thread.Sleep(300);
-                        Raise(form, "OnKeyPress", new KeyPressEventArgs(key));
-                    }
-                    Assert.True(Field<Button>(form, "btnHome").Visible);
-                    Field<Button>(form, "btnHome").PerformClick();
-                    Assert.True(form.IsDisposed);
+                    Thread.Sleep(300);
+                    Raise(form, "OnKeyPress", new KeyPressEventArgs(key));
                 }
+                Assert.True(Field<Button>(form, "btnHome").Visible);
+                Field<Button>(form, "btnHome").PerformClick();
+                Assert.True(form.IsDisposed);
             }
-            finally
-            {
-                Environment.SetEnvironmentVariable("EYETRACKER_STANDIN_ADDRESS", null);
-            }
+            });
 
             // A 400x300 image fills the 990 pixel high area 1320 wide from x = 299, so the display
             // centre (959, 495) is (660, 495) on the image.
@@ -189,25 +179,36 @@ namespace Tests
         {
             StandIn.Script("0.5 0.5");
             string test = TestFolder("10", "a.jpg", "b.jpg"), result = NewFolder("result");
+            AtFormTestAddress(() =>
+            {
+            using (var form = new formTest(test, result))
+            {
+                form.Show();
+                Field<Button>(form, "btnBeginTest").PerformClick();
+                Raise(form, "OnKeyPress", new KeyPressEventArgs(' '));
+                Raise(form, "OnKeyPress", new KeyPressEventArgs((char)27));
+                Assert.True(Field<Button>(form, "btnHome").Visible);
+            }
+            });
+
+            Assert.Equal(new[] { "1", test + @"\initImg.jpg", "0/1" }, File.ReadAllLines(Path.Combine(result, "info.txt")));
+            Assert.False(File.Exists(Path.Combine(result, "b.bin")));
+        }
+
+        /// <summary>
+        /// Runs the action with the stand-in answering at the address the test window asks for.
+        /// </summary>
+        static void AtFormTestAddress(Action action)
+        {
+            Environment.SetEnvironmentVariable("EYETRACKER_STANDIN_ADDRESS", FormTestAddress);
             try
             {
-                Environment.SetEnvironmentVariable("EYETRACKER_STANDIN_ADDRESS", FormTestAddress);
-                using (var form = new formTest(test, result))
-                {
-                    form.Show();
-                    Field<Button>(form, "btnBeginTest").PerformClick();
-                    Raise(form, "OnKeyPress", new KeyPressEventArgs(' '));
-                    Raise(form, "OnKeyPress", new KeyPressEventArgs((char)27));
-                    Assert.True(Field<Button>(form, "btnHome").Visible);
-                }
+                action();
             }
             finally
             {
                 Environment.SetEnvironmentVariable("EYETRACKER_STANDIN_ADDRESS", null);
             }
-
-            Assert.Equal(new[] { "1", test + @"\initImg.jpg", "0/1" }, File.ReadAllLines(Path.Combine(result, "info.txt")));
-            Assert.False(File.Exists(Path.Combine(result, "b.bin")));
         }
 
         static string NewFolder(string name)
