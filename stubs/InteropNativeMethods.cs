@@ -184,6 +184,7 @@ namespace Tobii.Research.TobiiProInterop
             {
                 if (!frequencies.Contains(gazeOutputFrequency)) return InteropStatus.InvalidParameter;
                 frequency = gazeOutputFrequency;
+                Log(LogLevel.Information, "Gaze output frequency set to " + frequency.ToString(CultureInfo.InvariantCulture) + " Hz.");
                 Notify(new InteropNotification { NotificationType = InteropNotificationType.GazeOutputFrequencyChanged, GazeOutputFrequency = frequency });
                 return InteropStatus.StatusOk;
             });
@@ -207,6 +208,7 @@ namespace Tobii.Research.TobiiProInterop
             {
                 if (!modes.Contains(eyeTrackingMode)) return InteropStatus.InvalidParameter;
                 mode = eyeTrackingMode;
+                Log(LogLevel.Information, "Eye tracking mode set to " + mode + ".");
                 Notify(new InteropNotification { NotificationType = InteropNotificationType.EyeTrackingModeChanged });
                 return InteropStatus.StatusOk;
             });
@@ -228,6 +230,7 @@ namespace Tobii.Research.TobiiProInterop
                 var area = new DisplayArea(new Point3D(coordinates.TopLeft), new Point3D(coordinates.BottomLeft), new Point3D(coordinates.TopRight));
                 if (area.Width == 0 || area.Height == 0) return InteropStatus.DisplayAreaNotValid;
                 displayArea = area;
+                Log(LogLevel.Information, "Display area set.");
                 Notify(new InteropNotification { NotificationType = InteropNotificationType.DisplayAreaChanged, DisplayArea = ToInterop(area) });
                 return InteropStatus.StatusOk;
             });
