@@ -8,7 +8,7 @@ namespace Tests
 {
     public class CalibrationTests
     {
-        static readonly NormalizedPoint2D TopLeft = new NormalizedPoint2D(0.1f, 0.1f), Centre = new NormalizedPoint2D(0.5f, 0.5f), BottomRight = new NormalizedPoint2D(0.9f, 0.9f);
+        static readonly NormalizedPoint2D TopLeft = new NormalizedPoint2D(0.1f, 0.2f), Centre = new NormalizedPoint2D(0.5f, 0.5f), BottomRight = new NormalizedPoint2D(0.9f, 0.9f);
 
         [Fact]
         public async Task CalibrationResultHoldsThePointsAndSamplesCollected()
