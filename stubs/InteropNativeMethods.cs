@@ -686,8 +686,8 @@ namespace Tobii.Research.TobiiProInterop
                 RightUserPosition = new[] { 0.55f * found, 0.5f * found, 0.5f * found }, RightUserPositionValidity = validity,
             });
             Add(sends, StreamType.TimeSynchronization, _ => new InteropTimeSyncData { SystemRequestTimeStamp = system, DeviceTimeStamp = deviceTime, SystemResponseTimeStamp = Now() });
-            byte[] pixels = EyeImagePixels(point);
-            var image = new Lazy<byte[]>(() => EncodeImage(pixels));
+            var pixels = new Lazy<byte[]>(() => EyeImagePixels(point));
+            var image = new Lazy<byte[]>(() => EncodeImage(pixels.Value));
             Add(sends, StreamType.EyeImage, data => new InteropEyeImage
             {
                 DeviceTimeStamp = deviceTime, SystemTimeStamp = system, ImageType = EyeImageType.Full,
@@ -696,8 +696,8 @@ namespace Tobii.Research.TobiiProInterop
             Add(sends, StreamType.EyeImageRaw, data => new InteropEyeImageRaw
             {
                 DeviceTimeStamp = deviceTime, SystemTimeStamp = system, BitsPerPixel = 8, Width = ImageWidth, Height = ImageHeight,
-                ImageType = EyeImageType.Full, DataSize = (IntPtr)pixels.Length, Data = data,
-            }, () => pixels);
+                ImageType = EyeImageType.Full, DataSize = (IntPtr)pixels.Value.Length, Data = data,
+            }, () => pixels.Value);
         }
 
         static void Signal(List<Action> sends, ExternalSignalChangeType changeType)
