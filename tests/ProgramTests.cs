@@ -93,6 +93,11 @@ namespace Tests
                 go.PerformClick();
                 Assert.NotNull(CloseWhenShown<formTest>(() => Field<Button>(form, "btnYes").PerformClick()));
                 Assert.Equal("", File.ReadAllText(Path.Combine(result, "info.txt")));
+
+                // An edited path is checked again before Yes can open the test window.
+                Field<TextBox>(form, "txtbxResultDir").Text = Path.Combine(result, "missing");
+                Assert.False(confirm.Visible);
+                Assert.True(go.Visible);
             }
         }
 
@@ -170,7 +175,7 @@ namespace Tests
                 Assert.All(points.Where((value, i) => i % 2 == 0), x => Assert.Equal(660, x));
                 Assert.All(points.Where((value, i) => i % 2 == 1), y => Assert.Equal(495, y));
             }
-            Assert.Equal(new[] { "3", test + @"\initImg.jpg", test + @"\images\a.jpg", "1", "1", test + @"\images\b.jpg", "0", "1", "1/3" },
+            Assert.Equal(new[] { "3", test + @"\initImg.jpg", test + @"\images\a.jpg", "1", "1", test + @"\images\b.jpg", "0", "1", "1/2" },
                 File.ReadAllLines(Path.Combine(result, "info.txt")));
         }
 
@@ -191,8 +196,36 @@ namespace Tests
             }
             });
 
-            Assert.Equal(new[] { "1", test + @"\initImg.jpg", "0/1" }, File.ReadAllLines(Path.Combine(result, "info.txt")));
+            Assert.Equal(new[] { "1", test + @"\initImg.jpg", "0/0" }, File.ReadAllLines(Path.Combine(result, "info.txt")));
             Assert.False(File.Exists(Path.Combine(result, "b.bin")));
+        }
+
+        [Fact]
+        public void ShortAnswerKeyOrNoImagesDoNotStopTheTest()
+        {
+            string shortKey = TestFolder("1", "a.jpg", "b.jpg"), noImages = TestFolder("1"), result = NewFolder("result"), earlier = NewFolder("result");
+            File.WriteAllText(Path.Combine(earlier, "info.txt"), "earlier\nresults\n");
+            AtFormTestAddress(() =>
+            {
+            foreach (var run in new[] { (shortKey, result, " al"), (noImages, earlier, " ") })
+            {
+                using (var form = new formTest(run.Item1, run.Item2))
+                {
+                    form.Show();
+                    Field<Button>(form, "btnBeginTest").PerformClick();
+                    foreach (char key in run.Item3)
+                    {
+                        Raise(form, "OnKeyPress", new KeyPressEventArgs(key));
+                    }
+                    Assert.True(Field<Button>(form, "btnHome").Visible);
+                }
+            }
+            });
+
+            // An image past the end of the answer key has no correct answer and never scores.
+            Assert.Equal(new[] { "3", shortKey + @"\initImg.jpg", shortKey + @"\images\a.jpg", "1", "1", shortKey + @"\images\b.jpg", "\0", "0", "1/2" },
+                File.ReadAllLines(Path.Combine(result, "info.txt")));
+            Assert.Equal(new[] { "1", noImages + @"\initImg.jpg", "0/0" }, File.ReadAllLines(Path.Combine(earlier, "info.txt")));
         }
 
         /// <summary>

@@ -136,11 +136,13 @@ namespace testWinForms
         }
 
         /// <summary>
-        /// Go is shown only while both paths are non-empty.
+        /// Go is shown only while both paths are non-empty. An edited path hides the confirmation,
+        /// so Go checks it again.
         /// </summary>
         private void txtbxTestDir_TextChanged(object sender, EventArgs e)
         {
             lblTestErr.Visible = false;
+            pnlConfirm.Visible = false;
 
             if (txtbxTestDir.TextLength == 0)
             {
@@ -156,6 +158,7 @@ namespace testWinForms
         {
             lblResultWarning.Visible = false;
             lblResultErr.Visible = false;
+            pnlConfirm.Visible = false;
             resultWarning = false;
 
             if (txtbxResultDir.TextLength == 0)

@@ -31,6 +31,9 @@ namespace testWinForms
         /// was opened, and endTest can dispose before any file exists.
         /// </summary>
         BinaryWriter dataFile = BinaryWriter.Null;
+        // Guards dataFile between the tracker's thread, which writes samples, and endEyeTracking,
+        // which closes it.
+        readonly object dataFileLock = new object();
 
         // IEyeTracker object for tracking gaze
         IEyeTracker tracker;
@@ -100,12 +103,10 @@ namespace testWinForms
             // Gets all images from the specified directory
             fileNames = Directory.GetFiles(testDir + @"\images");
             Array.Sort(fileNames, StringComparer.OrdinalIgnoreCase);
-            // With no images the constructor stops here, so the answer key is not read and the
-            // user's info file is left as it is.
+            // With no images there are no names to trim; the test ends after the initial image.
             if (fileNames.Length == 0)
             {
                 // No files in the directory
-                return;
             }
             else
             {
@@ -132,6 +133,9 @@ namespace testWinForms
                     answerKey = testInfo[0];
                 }
             }
+            // An image past the end of the answer key has no correct answer: '\0', which never
+            // scores.
+            answerKey = answerKey.PadRight(fileNames.Length, '\0');
 
             // Reading the user's info file
             // Deletes any info that may already exist in it
@@ -177,10 +181,14 @@ namespace testWinForms
             tracker.GazeDataReceived -= EyeTrackerGazeDataReceived;
 
             // Close dataFile (handle outstanding data buffer)
-            if (dataFile != BinaryWriter.Null)
+            lock (dataFileLock)
             {
-                // Disposing flushes buffered samples and closes the bin file.
-                dataFile.Dispose();
+                if (dataFile != BinaryWriter.Null)
+                {
+                    // Disposing flushes buffered samples and closes the bin file.
+                    dataFile.Dispose();
+                }
+                dataFile = BinaryWriter.Null;
             }
 
             trackingActive = false;
@@ -192,10 +200,14 @@ namespace testWinForms
             // A sample is dropped only when both eyes are invalid.
             if (e.RightEye.GazePoint.Validity == Validity.Invalid && e.LeftEye.GazePoint.Validity == Validity.Invalid) return;
 
+            // An invalid eye takes the valid eye's position, so the average is that eye alone.
+            NormalizedPoint2D left = e.LeftEye.GazePoint.Validity == Validity.Valid ? e.LeftEye.GazePoint.PositionOnDisplayArea : e.RightEye.GazePoint.PositionOnDisplayArea;
+            NormalizedPoint2D right = e.RightEye.GazePoint.Validity == Validity.Valid ? e.RightEye.GazePoint.PositionOnDisplayArea : left;
+
             // Gaze positions come in 0..1 across the display area, so the average of both eyes is
             // scaled by the screen size; left X 0.40 and right X 0.60 give 0.50 * 1919 = 959.
-            int avgX = (int)(screenX * ((e.LeftEye.GazePoint.PositionOnDisplayArea.X + e.RightEye.GazePoint.PositionOnDisplayArea.X) / 2f));
-            int avgY = (int)(screenY * ((e.LeftEye.GazePoint.PositionOnDisplayArea.Y + e.RightEye.GazePoint.PositionOnDisplayArea.Y) / 2f));
+            int avgX = (int)(screenX * ((left.X + right.X) / 2f));
+            int avgY = (int)(screenY * ((left.Y + right.Y) / 2f));
 
             // Record data only if it falls on the image
             if (avgX >= imgTest.Location.X && avgX <= imgTest.Location.X + imgTest.Width &&
@@ -206,9 +218,13 @@ namespace testWinForms
                 avgY -= imgTest.Location.Y;
 
                 // Each kept sample is two 4-byte ints, X then Y relative to the image, so a reader
-                // takes 8 bytes per point in that order.
-                dataFile.Write(avgX);
-                dataFile.Write(avgY);
+                // takes 8 bytes per point in that order. A sample that comes in as tracking ends
+                // goes to BinaryWriter.Null.
+                lock (dataFileLock)
+                {
+                    dataFile.Write(avgX);
+                    dataFile.Write(avgY);
+                }
             }
         }
 
@@ -304,6 +320,13 @@ namespace testWinForms
 
                 // Image navigation//labeling
                 imgIndex++;
+
+                // With no images the test ends after the initial image
+                if (imgIndex > fileNames.Length - 1)
+                {
+                    endTest();
+                    return;
+                }
 
                 // Displays image of the same name as the bin file
                 displayImage(testDir + @"\images\" + fileNames[imgIndex]);
@@ -412,8 +435,9 @@ namespace testWinForms
                 File.WriteAllLines(userDir + @"\info.txt", userResults);
             }
 
-            // Writes the user's score/number of attempt
-            File.AppendAllText(userDir + @"\info.txt", score + "/" + (imgIndex + 1));
+            // Writes the user's score/number of images answered; imgIndex counts the answers, and
+            // is -1 only when the test ends before space
+            File.AppendAllText(userDir + @"\info.txt", score + "/" + Math.Max(imgIndex, 0));
             
             // Update internals
             lblMatch.Visible = false;
@@ -477,6 +501,7 @@ namespace testWinForms
             this.Update();
 
             // Find tracker connections
+            tracker?.Dispose();
             tracker = null;
 
             // Do 10 attempts, one every 600ms
@@ -547,6 +572,7 @@ namespace testWinForms
                 endEyeTracking();
                 endTest();
             }
+            tracker?.Dispose();
         }
     }
 }
