@@ -80,6 +80,42 @@ namespace Tests
         }
 
         [Fact]
+        public void GazeStreamStaysOnWhileATrackerSubscribesAsAnotherLeavesOnAnotherThread()
+        {
+            string stream = null;
+            EventHandler<LogEventArgs> streamLog = (sender, e) => stream = e.Message.StartsWith("GazeData stream") ? e.Message : stream;
+            EventHandler<GazeDataEventArgs> nothing = (sender, e) => { };
+            EyeTrackingOperations.LogReceived += streamLog;
+            using (IEyeTracker leaving = StandIn.Tracker())
+            using (IEyeTracker joining = StandIn.Tracker())
+            using (var barrier = new Barrier(2))
+            {
+                const int rounds = 2000;
+                var other = new Thread(() =>
+                {
+                    for (int i = 0; i < rounds; i++)
+                    {
+                        barrier.SignalAndWait();
+                        joining.GazeDataReceived += nothing;
+                        barrier.SignalAndWait();
+                    }
+                }) { IsBackground = true };
+                other.Start();
+                for (int i = 0; i < rounds; i++)
+                {
+                    leaving.GazeDataReceived += nothing;
+                    barrier.SignalAndWait();
+                    leaving.GazeDataReceived -= nothing;
+                    barrier.SignalAndWait();
+                    Assert.Equal("GazeData stream started.", stream);
+                    joining.GazeDataReceived -= nothing;
+                }
+                other.Join();
+            }
+            EyeTrackingOperations.LogReceived -= streamLog;
+        }
+
+        [Fact]
         public void LogsReachSubscribersUntilTheyUnsubscribe()
         {
             var logs = new Received<LogEventArgs>();

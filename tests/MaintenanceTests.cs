@@ -64,6 +64,9 @@ namespace Tests
                     await maintenance.UpdateFirmwareAsync(new MemoryStream(Package(model + " 9.1.0")));
                     Assert.Equal("FirmwareVersion", changed.Next().PropertyName);
                     Assert.Equal("9.1.0", tracker.FirmwareVersion);
+
+                    maintenance.UpdateFirmware(new OneByteAtATimeStream(Encoding.UTF8.GetBytes(model + " 9.2.0")));
+                    Assert.Equal("9.2.0", tracker.FirmwareVersion);
                 }
                 finally
                 {
@@ -90,5 +93,15 @@ namespace Tests
         }
 
         static byte[] Package(string firstLine) => Encoding.UTF8.GetBytes(firstLine + "\nfirmware image\n");
+
+        /// <summary>
+        /// A stream whose every read gives at most one byte, as a network or pipe stream may.
+        /// </summary>
+        sealed class OneByteAtATimeStream : MemoryStream
+        {
+            public OneByteAtATimeStream(byte[] data) : base(data) { }
+
+            public override int Read(byte[] buffer, int offset, int count) => base.Read(buffer, offset, Math.Min(count, 1));
+        }
     }
 }

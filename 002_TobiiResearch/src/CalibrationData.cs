@@ -105,10 +105,9 @@ namespace Tobii.Research
         /// <returns>The hash code.</returns>
         public override int GetHashCode()
         {
-            // This hash is the array's reference hash, not a hash of its contents. Two instances
-            // that are equal by content can therefore hash differently, so hashed collections may
-            // treat them as different keys.
-            return Data.GetHashCode();
+            // The hash is taken over the bytes, as Equals compares them, so instances that are
+            // equal by content hash alike.
+            return Data.Aggregate(17, (hash, value) => hash * 31 + value);
         }
     }
 }

@@ -575,11 +575,17 @@ namespace Tobii.Research
         /// </summary>
         void IEyeTrackerMaintenance.UpdateFirmware(Stream firmware)
         {
-            // The whole stream is buffered, so it must support Length. A non-seekable stream
-            // throws NotSupportedException here.
-            byte[] buffer = new byte[firmware.Length];
-            firmware.Read(buffer, 0, buffer.Length);
-            MemoryStream ms = new MemoryStream(buffer);
+            // The stream is buffered from its position to its end, so it must support Length. A
+            // non-seekable stream throws NotSupportedException here. Read may give fewer bytes
+            // than asked, so it is called until the buffer is full or the stream ends, and only
+            // the bytes read are passed on.
+            byte[] buffer = new byte[firmware.Length - firmware.Position];
+            int read = 0, count;
+            while (read < buffer.Length && (count = firmware.Read(buffer, read, buffer.Length - read)) > 0)
+            {
+                read += count;
+            }
+            MemoryStream ms = new MemoryStream(buffer, 0, read);
             ((IEyeTrackerMaintenance)this).UpdateFirmware(ms.ToArray());
         }
 

@@ -44,9 +44,12 @@ namespace Tobii.Research
             {
                 lock (logReceivedLock)
                 {
+                    // Only a handler that was subscribed counts down, so removing one twice or one
+                    // never added leaves the count as it is.
+                    EventHandler<LogEventArgs> before = LogReceivedInternal;
                     LogReceivedInternal -= value;
 
-                    if (--numberOfLogDataSubscribers == 0)
+                    if (LogReceivedInternal != before && --numberOfLogDataSubscribers == 0)
                     {
                         Interop.UnsubscribeFromLogs();
                     }

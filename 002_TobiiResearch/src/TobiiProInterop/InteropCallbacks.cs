@@ -34,6 +34,12 @@ namespace Tobii.Research.TobiiProInterop
         /// </summary>
         private static object subscribersLock = new object();
         /// <summary>
+        /// Held by SubscribeTo, UnsubscribeFrom and RemoveEyeTracker from the change of the map to
+        /// the end of their native call, so native subscribe and unsubscribe calls run in the order
+        /// of the map changes. Callbacks never take it.
+        /// </summary>
+        private static object subscriptionLock = new object();
+        /// <summary>
         /// Keyed first by stream type, then by native tracker handle. The list may hold the same
         /// EyeTracker more than once. A handle entry exists only while its list is non-empty, and a
         /// type entry exists only while it has at least one handle.
@@ -63,47 +69,50 @@ namespace Tobii.Research.TobiiProInterop
         /// </summary>
         internal static void RemoveEyeTracker(IntPtr nativeEyeTracker, EyeTracker eyeTracker)
         {
-            List<SubscriberType> subscribersToUnsubscribeFrom = new List<SubscriberType>();
-            lock (subscribersLock)
+            lock (subscriptionLock)
             {
-                List<SubscriberType> subscribersToRemove = new List<SubscriberType>();
-                foreach (KeyValuePair<SubscriberType, Dictionary<IntPtr, IList<EyeTracker>>> subscriberKeyValue in subscribers)
+                List<SubscriberType> subscribersToUnsubscribeFrom = new List<SubscriberType>();
+                lock (subscribersLock)
                 {
-                    if (subscriberKeyValue.Value.ContainsKey(nativeEyeTracker))
+                    List<SubscriberType> subscribersToRemove = new List<SubscriberType>();
+                    foreach (KeyValuePair<SubscriberType, Dictionary<IntPtr, IList<EyeTracker>>> subscriberKeyValue in subscribers)
                     {
-                        // Loops because SubscribeTo allows the same tracker to be added several
-                        // times. Each pass removes one occurrence.
-                        while (subscriberKeyValue.Value[nativeEyeTracker].Remove(eyeTracker))
+                        if (subscriberKeyValue.Value.ContainsKey(nativeEyeTracker))
                         {
-                            // Once the handle's last subscriber is gone, its entry is removed and
-                            // the native stream is queued for unsubscribing. The break stops the
-                            // loop from indexing the entry it just deleted.
-                            if (subscriberKeyValue.Value[nativeEyeTracker].Count == 0)
+                            // Loops because SubscribeTo allows the same tracker to be added several
+                            // times. Each pass removes one occurrence.
+                            while (subscriberKeyValue.Value[nativeEyeTracker].Remove(eyeTracker))
                             {
-                                subscriberKeyValue.Value.Remove(nativeEyeTracker);
-                                subscribersToUnsubscribeFrom.Add(subscriberKeyValue.Key);
-                                break;
+                                // Once the handle's last subscriber is gone, its entry is removed and
+                                // the native stream is queued for unsubscribing. The break stops the
+                                // loop from indexing the entry it just deleted.
+                                if (subscriberKeyValue.Value[nativeEyeTracker].Count == 0)
+                                {
+                                    subscriberKeyValue.Value.Remove(nativeEyeTracker);
+                                    subscribersToUnsubscribeFrom.Add(subscriberKeyValue.Key);
+                                    break;
+                                }
+                            }
+
+                            if (subscriberKeyValue.Value.Count == 0)
+                            {
+                                subscribersToRemove.Add(subscriberKeyValue.Key);
                             }
                         }
+                    }
 
-                        if (subscriberKeyValue.Value.Count == 0)
-                        {
-                            subscribersToRemove.Add(subscriberKeyValue.Key);
-                        }
+                    // Empty type entries are removed after the enumeration ends, because removing them
+                    // inside the foreach would invalidate the enumerator.
+                    foreach (SubscriberType subscriber in subscribersToRemove)
+                    {
+                        subscribers.Remove(subscriber);
                     }
                 }
 
-                // Empty type entries are removed after the enumeration ends, because removing them
-                // inside the foreach would invalidate the enumerator.
-                foreach (SubscriberType subscriber in subscribersToRemove)
+                foreach (SubscriberType subscriber in subscribersToUnsubscribeFrom)
                 {
-                    subscribers.Remove(subscriber);
+                    Unsubscribe(nativeEyeTracker, subscriber);
                 }
-            }
-
-            foreach (SubscriberType subscriber in subscribersToUnsubscribeFrom)
-            {
-                Unsubscribe(nativeEyeTracker, subscriber);
             }
         }
 
@@ -114,31 +123,34 @@ namespace Tobii.Research.TobiiProInterop
         /// </summary>
         internal static void SubscribeTo(EyeTracker eyeTracker, IntPtr nativeEyeTracker, SubscriberType subscriberType)
         {
-            bool subscribeToEyeTrackerCallbacks = false;
-            lock (subscribersLock)
+            lock (subscriptionLock)
             {
-                if (!subscribers.ContainsKey(subscriberType))
+                bool subscribeToEyeTrackerCallbacks = false;
+                lock (subscribersLock)
                 {
-                    subscribers[subscriberType] = new Dictionary<IntPtr, IList<EyeTracker>>();
+                    if (!subscribers.ContainsKey(subscriberType))
+                    {
+                        subscribers[subscriberType] = new Dictionary<IntPtr, IList<EyeTracker>>();
+                    }
+
+                    if (!subscribers[subscriberType].ContainsKey(nativeEyeTracker))
+                    {
+                        subscribers[subscriberType][nativeEyeTracker] = new List<EyeTracker>();
+                        subscribers[subscriberType][nativeEyeTracker].Add(eyeTracker);
+                        subscribeToEyeTrackerCallbacks = true;
+                    }
+                    else
+                    {
+                        subscribers[subscriberType][nativeEyeTracker].Add(eyeTracker);
+                    }
                 }
 
-                if (!subscribers[subscriberType].ContainsKey(nativeEyeTracker))
+                // Called outside subscribersLock. The map already shows the subscriber, so a
+                // callback that arrives right after the native subscribe finds it.
+                if (subscribeToEyeTrackerCallbacks)
                 {
-                    subscribers[subscriberType][nativeEyeTracker] = new List<EyeTracker>();
-                    subscribers[subscriberType][nativeEyeTracker].Add(eyeTracker);
-                    subscribeToEyeTrackerCallbacks = true;
+                    Subscribe(nativeEyeTracker, subscriberType);
                 }
-                else
-                {
-                    subscribers[subscriberType][nativeEyeTracker].Add(eyeTracker);
-                }
-            }
-
-            // Called outside the lock. The map already shows the subscriber, so a callback that
-            // arrives right after the native subscribe finds it.
-            if (subscribeToEyeTrackerCallbacks)
-            {
-                Subscribe(nativeEyeTracker, subscriberType);
             }
         }
 
@@ -148,26 +160,29 @@ namespace Tobii.Research.TobiiProInterop
         /// </summary>
         internal static void UnsubscribeFrom(EyeTracker eyeTracker, IntPtr nativeEyeTracker, SubscriberType subscriberType)
         {
-            bool unsubscribeToEyeTrackerCallbacks = false;
-            lock (subscribersLock)
+            lock (subscriptionLock)
             {
-                if (subscribers.ContainsKey(subscriberType) &&
-                    subscribers[subscriberType].ContainsKey(nativeEyeTracker) &&
-                    subscribers[subscriberType][nativeEyeTracker].Remove(eyeTracker) &&
-                    subscribers[subscriberType][nativeEyeTracker].Count == 0)
+                bool unsubscribeToEyeTrackerCallbacks = false;
+                lock (subscribersLock)
                 {
-                    subscribers[subscriberType].Remove(nativeEyeTracker);
-                    unsubscribeToEyeTrackerCallbacks = true;
-                    if (subscribers[subscriberType].Count == 0)
+                    if (subscribers.ContainsKey(subscriberType) &&
+                        subscribers[subscriberType].ContainsKey(nativeEyeTracker) &&
+                        subscribers[subscriberType][nativeEyeTracker].Remove(eyeTracker) &&
+                        subscribers[subscriberType][nativeEyeTracker].Count == 0)
                     {
-                        subscribers.Remove(subscriberType);
+                        subscribers[subscriberType].Remove(nativeEyeTracker);
+                        unsubscribeToEyeTrackerCallbacks = true;
+                        if (subscribers[subscriberType].Count == 0)
+                        {
+                            subscribers.Remove(subscriberType);
+                        }
                     }
                 }
-            }
 
-            if (unsubscribeToEyeTrackerCallbacks)
-            {
-                Unsubscribe(nativeEyeTracker, subscriberType);
+                if (unsubscribeToEyeTrackerCallbacks)
+                {
+                    Unsubscribe(nativeEyeTracker, subscriberType);
+                }
             }
         }
 
