@@ -12,12 +12,12 @@ namespace Tobii.Research
         /// Both version strings must be non-null; they are parsed here, so a bad string makes
         /// construction fail.
         /// </summary>
-        internal FirmwarePackageCompatibility(bool matchModel, string firmvareVersionOnDevice, string firmwareVersionInPackage, VersionComparison versionComparison)
+        internal FirmwarePackageCompatibility(bool matchModel, string firmwareVersionOnDevice, string firmwareVersionInPackage, VersionComparison versionComparison)
         {
             MatchModel = matchModel;
             // System.Version throws if the trimmed text is empty or has fewer than two parts, e.g.
             // "1" or "x1.2".
-            FirmwareVersionOnDevice = new System.Version(FormatVersionString(firmvareVersionOnDevice));
+            FirmwareVersionOnDevice = new System.Version(FormatVersionString(firmwareVersionOnDevice));
             FirmwareVersionInPackage = new System.Version(FormatVersionString(firmwareVersionInPackage));
             VersionComparison = versionComparison;
         }

@@ -50,7 +50,7 @@ namespace Tobii.Research
         /// Gets an eye tracker URI.
         /// </summary>
         System.Uri EyeTrackerAddress {get;}
-        nint NativeEyeTracker { get; }
+        IntPtr NativeEyeTracker { get; }
 
         /// <summary>
         /// Performs blocking collection of data for one calibration point and one eye.

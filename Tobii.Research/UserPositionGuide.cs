@@ -64,9 +64,9 @@ namespace Tobii.Research
             {
                 return false;
             }
-            // The cast selects the Point3D operator, which compares exact x, y, z floats, so a NaN
-            // makes the positions unequal.
-            return (Point3D)UserPosition == (Point3D)other.UserPosition
+            // NormalizedPoint3D takes the Point3D operator, which compares exact x, y, z floats, so a
+            // NaN makes the positions unequal.
+            return UserPosition == other.UserPosition
                 && Validity == other.Validity;
         }
 
