@@ -398,7 +398,7 @@ namespace testWinForms
 
             // End the test
             // imageIndex > -1 or imageIndex == -1
-            else if (testActive && e.KeyChar == (char)(27))
+            else if (testActive && e.KeyChar == (char)Keys.Escape)
             {
                 // Ends tracking or ensures it is ended
                 if (trackingActive)
